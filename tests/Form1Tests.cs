@@ -99,5 +99,28 @@ namespace coinBits.Tests
                 Assert.Equal(new Point(side, 0), form.Coins[0].Location);
             }
         }
+
+        [Fact]
+        public void KeysAddOneToTheirRowAndTheLabelFollows()
+        {
+            using (UserForm form = Shown())
+            {
+                while (form.Labels.Length != 2) form.ClickWith(MouseButtons.Left);
+                while (form.CoinsPerRow != 3) form.ClickWith(MouseButtons.Right);
+
+                for (int i = 0; i < 4; ++i) form.Press(Keys.D0);
+                Assert.Equal(new[] { true, false, false }, form.Coins.Take(3).Select(c => c.isSet));
+                Assert.Contains("\nDec: 4\nHex: 4\n", form.Labels[0].Text);
+
+                for (int i = 0; i < 4; ++i) form.Press(Keys.D0);
+                Assert.All(form.Coins, c => Assert.False(c.isSet));
+                Assert.Contains("\nDec: 0\n", form.Labels[0].Text);
+
+                form.Press(Keys.D1);
+                form.Press(Keys.D5);
+                Assert.Equal(new[] { false, false, false, false, false, true },
+                             form.Coins.Select(c => c.isSet));
+            }
+        }
     }
 }
